@@ -100,11 +100,11 @@ public class LockController : MonoBehaviour
 								{
 									// X stays between start and end; the bound order depends on
 									// the side because Clamp needs the smaller bound first.
-									clampedXPos = Mathf.Clamp(curPosition.x + touchOffset.x, startPosition.x, endTransform.position.x);
+									clampedXPos = Mathf.Clamp(curPosition.x + touchOffset.x, endTransform.position.x, startPosition.x);
 								}
 								else
 								{
-									clampedXPos = Mathf.Clamp(curPosition.x + touchOffset.x, endTransform.position.x, startPosition.x);
+									clampedXPos = Mathf.Clamp(curPosition.x + touchOffset.x, startPosition.x, endTransform.position.x);
 								}
 								Vector3 newPosition = new Vector3(clampedXPos, transform.position.y, transform.position.z);
 								transform.position = newPosition;
