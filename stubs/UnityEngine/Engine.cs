@@ -80,6 +80,10 @@ namespace UnityEngine
 				}
 				break;
 			case "click":
+				if (target is null)
+				{
+					throw new ArgumentException("no active " + words[1]);
+				}
 				Toggle toggle = target.GetComponent<Toggle>();
 				if (toggle is null)
 				{
