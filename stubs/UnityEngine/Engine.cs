@@ -68,7 +68,6 @@ namespace UnityEngine
 		private static void Do(string[] words)
 		{
 			Func<int, float> number = i => float.Parse(words[i]);
-			GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
 			switch (words.Length == 0 ? "" : words[0])
 			{
 			case "":
@@ -80,6 +79,7 @@ namespace UnityEngine
 				}
 				break;
 			case "click":
+				GameObject target = GameObject.Find(words[1]);
 				if (target is null)
 				{
 					throw new ArgumentException("no active " + words[1]);

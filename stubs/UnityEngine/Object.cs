@@ -215,7 +215,10 @@ namespace UnityEngine
 				{
 					m_enabled = value;
 					Engine.Print(gameObject, GetType().Name + (value ? " enabled" : " disabled"));
-					Engine.Awaken(this);
+					if (value)
+					{
+						Engine.Awaken(this);
+					}
 				}
 			}
 		}
