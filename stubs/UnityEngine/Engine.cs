@@ -280,10 +280,11 @@ namespace UnityEngine
 			return after;
 		}
 
-		// Rounded to a step, so that a gradual change prints a few lines.
-		internal static float Step(float value, float step)
+		// Compared rounded to a step, so that a gradual change prints a few lines.
+		internal static float Stepped(Component c, string what, float before, float after, float step)
 		{
-			return (float)Math.Round(value / step) * step;
+			Changed(c, what, (float)Math.Round(before / step) * step, (float)Math.Round(after / step) * step);
+			return after;
 		}
 	}
 }

@@ -167,11 +167,7 @@ namespace UnityEngine
 		public float volume
 		{
 			get { return m_volume; }
-			set
-			{
-				Engine.Changed(this, "volume", Engine.Step(m_volume, 0.25f), Engine.Step(value, 0.25f));
-				m_volume = value;
-			}
+			set { m_volume = Engine.Stepped(this, "volume", m_volume, value, 0.25f); }
 		}
 
 		public void Play()
@@ -193,11 +189,7 @@ namespace UnityEngine
 		public float startSpeed
 		{
 			get { return m_startSpeed; }
-			set
-			{
-				Engine.Changed(this, "start speed", Engine.Step(m_startSpeed, 0.25f), Engine.Step(value, 0.25f));
-				m_startSpeed = value;
-			}
+			set { m_startSpeed = Engine.Stepped(this, "start speed", m_startSpeed, value, 0.25f); }
 		}
 
 		public void Play()

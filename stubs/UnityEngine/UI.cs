@@ -21,7 +21,7 @@ namespace UnityEngine.UI
 			get { return m_color; }
 			set
 			{
-				Engine.Changed(this, "alpha", Engine.Step(m_color.a, 0.25f), Engine.Step(value.a, 0.25f));
+				Engine.Stepped(this, "alpha", m_color.a, value.a, 0.25f);
 				m_color = value;
 			}
 		}

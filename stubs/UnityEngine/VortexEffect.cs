@@ -9,10 +9,6 @@ public class VortexEffect : MonoBehaviour
 	public float angle
 	{
 		get { return m_angle; }
-		set
-		{
-			Engine.Changed(this, "vortex angle", Engine.Step(m_angle, 30f), Engine.Step(value, 30f));
-			m_angle = value;
-		}
+		set { m_angle = Engine.Stepped(this, "vortex angle", m_angle, value, 30f); }
 	}
 }
