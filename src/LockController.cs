@@ -111,6 +111,7 @@ public class LockController : MonoBehaviour
 							}
 							break;
 						case TouchPhase.Ended:
+						case TouchPhase.Canceled:
 							// No more touch. Affected by the uncontrollable Ninja effect
 							touched = false;
 							touchOffset = Vector3.zero;

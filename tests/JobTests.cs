@@ -162,10 +162,10 @@ public class JobTests
 		Assert.Equal(2f, Find("RightLock").position.x);
 		Play("touch 0 moved 100 140\nwait 0.1");
 		Assert.Equal(-2f, Find("LeftLock").position.x);
-		Play("touch 0 moved 368 140\nwait 0.1");
+		Play("touch 0 canceled 0 0\nwait 0.1\ntouch 2 began 200 140\nwait 0.1\ntouch 2 moved 368 140\nwait 0.1");
 		Assert.False(Find("LeftLock").GetComponent<LockController>().IsArrived());
 
-		string output = Play("touch 0 moved 370 140\ntouch 1 moved 0 140\nwait 0.1");
+		string output = Play("touch 2 moved 370 140\ntouch 1 moved 0 140\nwait 0.1");
 		Assert.Contains("LeftLock moves to (-0.30, -1.00, 0.00)\nLeftLockParticles particles play\nSfx plays LockArrived\nRightLock moves to (0.30, -1.00, 0.00)\nRightLockParticles particles play\nSfx plays LockArrived\nSuccess!", output);
 	}
 

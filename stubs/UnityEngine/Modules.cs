@@ -18,7 +18,8 @@ namespace UnityEngine
 		Began,
 		Moved,
 		Stationary,
-		Ended
+		Ended,
+		Canceled
 	}
 
 	public enum KeyCode
@@ -70,10 +71,10 @@ namespace UnityEngine
 			}
 		}
 
-		// After a frame, ended fingers go, the others stand still, and keys are up.
+		// After a frame, ended and canceled fingers go, the others stand still, and keys are up.
 		internal static void NextFrame()
 		{
-			m_touches.RemoveAll(t => t.phase == TouchPhase.Ended);
+			m_touches.RemoveAll(t => t.phase >= TouchPhase.Ended);
 			m_touches.ToList().ForEach(t => SetTouch(t.fingerId, TouchPhase.Stationary, t.position));
 			m_keys.Clear();
 		}
