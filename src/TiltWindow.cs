@@ -22,11 +22,8 @@ public class TiltWindow : MonoBehaviour {
 	
 	void Update()
 	{
-		float x = 0;
-		float y = 0;
-
-		x = Input.acceleration.x * m_androidMultiplicator;
-		y = -Input.acceleration.z * m_androidMultiplicator;
+		float x = Input.acceleration.x * m_androidMultiplicator;
+		float y = -Input.acceleration.z * m_androidMultiplicator;
 
 		// Eases toward the tilt at rate deltaTime*5; at 60 fps about 8% of the remaining gap
 		// closes per frame.
