@@ -38,7 +38,7 @@ public class LockController : MonoBehaviour
 		twinLockController = twinLock.GetComponent<LockController>();
 		
 		// The start position is one clamp bound, so the lock must not be moved before Start.
-		startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		startPosition = transform.position;
 		arrived = false;
 		touchId = -1;
 	}
@@ -106,8 +106,7 @@ public class LockController : MonoBehaviour
 								{
 									clampedXPos = Mathf.Clamp(curPosition.x + touchOffset.x, startPosition.x, endTransform.position.x);
 								}
-								Vector3 newPosition = new Vector3(clampedXPos, transform.position.y, transform.position.z);
-								transform.position = newPosition;
+								transform.position = new Vector3(clampedXPos, transform.position.y, transform.position.z);
 							}
 							break;
 						case TouchPhase.Ended:
